@@ -1,0 +1,41 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[RequireComponent(typeof(Camera))]
+[AddComponentMenu("NGUI/UI/Viewport Camera")]
+public class UIViewport : MonoBehaviour
+{
+	public Camera sourceCamera;
+	public Transform topLeft;
+	public Transform bottomRight;
+	public float fullSize = 1f;
+	 
+	Camera mCam;
+	
+	void Start ()
+	{
+		mCam = camera;
+		
+		if (sourceCamera == null)
+			sourceCamera = Camera.main;
+	}
+
+	void LateUpdate()
+	{
+		if (topLeft != null && bottomRight != null)
+		{
+			Vector3 tl = sourceCamera.WorldToScreenPoint(topLeft.position);
+			Vector3 br = sourceCamera.WorldToScreenPoint(bottomRight.position);
+
+			// Normalized rect with origin at the bottom left, so br supplies y and tl.y - br.y the
+			// height.
+			Rect rect = new Rect(tl.x / Screen.width, br.y / Screen.height, (br.x - tl.x) / Screen.width, (tl.y - br.y) / Screen.height);
+			// Example: fullSize 1 and half the screen height give size 0.5.
+			float size = fullSize * rect.height;
+			
+			// Assigned only on change.
+			if (rect != mCam.rect) mCam.rect = rect;
+			if (mCam.orthographicSize != size) mCam.orthographicSize = size;
+		}
+	}
+}
