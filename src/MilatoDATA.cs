@@ -60,7 +60,7 @@ public class MilatoDATA : MonoBehaviour {
 		args.Add("source","none");
 
 		token = imei+"1"+phonemodel+gameToken;
-		token = Pelrozo.WindowsPhone.Social.Helper.MD5.GetMd5String(token);
+		token = Utils.GetStringMD5(token);
 
 		args.Add("token",token);
 
@@ -121,7 +121,7 @@ public class MilatoDATA : MonoBehaviour {
 
 		//计算token
 		string token = username + password + gdi_id + gameToken;
-		token = Pelrozo.WindowsPhone.Social.Helper.MD5.GetMd5String(token);
+		token = Utils.GetStringMD5(token);
 		args.Add("token",token);
 
 
@@ -202,7 +202,7 @@ public class MilatoDATA : MonoBehaviour {
 		
 		//计算token
 		string token = gdi_id + money + gameToken;
-		token = Pelrozo.WindowsPhone.Social.Helper.MD5.GetMd5String(token);
+		token = Utils.GetStringMD5(token);
 		args.Add("token",token);
 		
 		

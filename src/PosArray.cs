@@ -44,7 +44,7 @@ public class PosArray
     /// </summary>
     public Vector2 ConverScreenToArrayPos(Vector2 _pos)
     {
-        Vector2 _arraypos = new Vector2(Mathf.Clamp(Mathf.FloorToInt((_pos.x - OffsetX) / GridWidth),0,6), Mathf.Clamp(Mathf.FloorToInt((_pos.y - OffSetY) / GridHeight),0,5));
+        Vector2 _arraypos = new Vector2(Mathf.Clamp(Mathf.FloorToInt((_pos.x - OffsetX) / GridWidth),0,6), Mathf.Clamp(Mathf.FloorToInt((_pos.y - OffSetY) / GridHeight),0,4));
         return _arraypos;
     }
 
@@ -52,7 +52,7 @@ public class PosArray
     {
         // Local coordinates use fixed unscaled numbers, so the result does not depend on the
         // screen size. For example, (-213,-137) gives (1,1).
-        Vector2 _arraypos = new Vector2(Mathf.Clamp(Mathf.FloorToInt((_pos.x + 313)/100), 0, 6), Mathf.Clamp(Mathf.FloorToInt((_pos.y + 227) / 90), 0, 5)); 
+        Vector2 _arraypos = new Vector2(Mathf.Clamp(Mathf.FloorToInt((_pos.x + 313)/100), 0, 6), Mathf.Clamp(Mathf.FloorToInt((_pos.y + 227) / 90), 0, 4)); 
 
         return _arraypos;
     }

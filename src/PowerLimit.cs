@@ -43,7 +43,7 @@ public class PowerLimit : MonoBehaviour
 
 	void SetData ()
 	{
-		if (PlayerPrefs.HasKey ("Power")) { //如果有存紀錄
+		if (PlayerPrefs.HasKey ("PowerTime")) { //如果有存紀錄
 			LoadPower ();
 			HuifuPower ();
 		} else { //如果沒有存紀錄
@@ -52,8 +52,7 @@ public class PowerLimit : MonoBehaviour
 			lastAddPowerTime = GameData.currentTime ();
 			SavePower ();
 		}
-		// The empty method name means this repeating call runs nothing.
-		InvokeRepeating ("", 600f, 600f);
+		InvokeRepeating ("HuifuPower", 600f, 600f);
 	}
 	private void HuifuPower ()//玩家一離開遊戲時 僅還原體力恢復10倍數的時間 10*3
 	{

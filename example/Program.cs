@@ -1,0 +1,89 @@
+// Starts the game on the stand-ins and takes host events as typed lines; see Usage.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+	const string Usage = @"Lines (a frame runs after each):
+  click NAME                 NGUI click on the object
+  send NAME METHOD [ARG]     SendMessage to the object
+  key KEY                    release a key (escape, a, ...)
+  press NAME X Y             touch down on the object at screen point X Y
+  drag NAME X Y              move the touch to X Y
+  release NAME X Y           lift the touch at X Y
+  wait SECONDS               let game time pass
+  show                       what the active labels and sprites show
+  quit";
+
+	static Vector2 touch;
+
+	public static void Main(string[] args)
+	{
+		Host.Echo = true;
+		Scene.Start(Host.DataFolder, args.Contains("debug") ? 0 : 1);
+		string line;
+		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			Console.WriteLine("> " + line.Trim());
+			if (w[0] == "quit") break;
+			try { Run(w); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) { Console.WriteLine(Usage); }
+			Scene.Step();
+		}
+		// Leaving destroys the scene, as quitting the app does (the scripts save on OnDestroy).
+		Host.Reset(Host.DataFolder);
+	}
+
+	static void Run(string[] w)
+	{
+		if (w[0] == "wait") { Scene.Advance(Number(w[1])); return; }
+		if (w[0] == "show") { Show(); return; }
+		if (w[0] == "key") { Host.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); return; }
+		if (!new[] { "click", "send", "press", "drag", "release" }.Contains(w[0])) throw new FormatException();
+		GameObject go = Scene.Find(w[1]);
+		if (go == null) { Console.WriteLine("no object " + w[1]); return; }
+		switch (w[0])
+		{
+			case "click": UICamera.Click(go, touch); break;
+			case "send": go.SendMessage(w[2], w.Length > 3 ? Arg(go, w[2], w[3]) : null); break;
+			case "press": touch = Point(w); UICamera.Press(go, touch, true); break;
+			case "drag": Vector2 to = Point(w); UICamera.Drag(go, to, to - touch); touch = to; break;
+			case "release": touch = Point(w); UICamera.Press(go, touch, false); break;
+		}
+	}
+
+	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static Vector2 Point(string[] w) { return new Vector2(Number(w[2]), Number(w[3])); }
+
+	// The typed argument, as the type the receiving method takes.
+	static object Arg(GameObject go, string method, string text)
+	{
+		foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>(true).Where(b => b.gameObject == go))
+			for (Type t = b.GetType(); t != null; t = t.BaseType)
+			{
+				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1);
+				if (m == null) continue;
+				Type p = m.GetParameters()[0].ParameterType;
+				return p.IsEnum ? Enum.Parse(p, text, true) : Convert.ChangeType(text, p, CultureInfo.InvariantCulture);
+			}
+		return text;
+	}
+
+	static void Show()
+	{
+		foreach (GameObject go in Scene.All().Where(g => g.activeInHierarchy))
+		{
+			UILabel label = go.GetComponent<UILabel>();
+			UISprite sprite = go.GetComponent<UISprite>();
+			string text = label != null && label.enabled && label.text != "" ? " \"" + label.text + "\"" : "";
+			string name = sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName) ? " [" + sprite.spriteName + "]" : "";
+			if (text + name != "") Console.WriteLine("  " + go.name + ":" + text + name);
+		}
+	}
+}

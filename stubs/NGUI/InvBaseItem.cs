@@ -1,0 +1,21 @@
+// Stand-in for the base item of NGUI's inventory example (replaces NGUI): an item kind with the
+// slot it is worn in and its level range.
+[System.Serializable]
+public class InvBaseItem
+{
+	public enum Slot
+	{
+		None,
+		Weapon,
+		Shield,
+		Body,
+		Head,
+		Hands,
+		Feet,
+	}
+
+	public int id;
+	public Slot slot;
+	public int minItemLevel;
+	public int maxItemLevel;
+}
