@@ -48,7 +48,13 @@ public class HeroSelect_HeroStoreSlot : MonoBehaviour
 		if(!usedGameData.mangoHeroPrefer.GetHeroAvailable(heroNames[heroIndex]))
 			thisSlotState = heroStoreSlotState.LOCKED;
 		else if(usedGameData._inGameHeros[heroIndex] != "None")
+		{
 			thisSlotState = heroStoreSlotState.USED;
+			// A hero preset without a slot (FirstRunControl) is shown in the first blank slot.
+			HeroSelect_HeroSlot blank = System.Array.Find(heroSlots, s => s.thisSlot == HeroSelect_HeroSlot.heroSlotState.BLANK);
+			if(!System.Array.Exists(heroSlots, s => s.thisSlot == thisHero) && blank != null)
+				blank.UseThisSlot(thisHero);
+		}
 		else
 			thisSlotState = (heroStoreSlotState)thisHero;
 		RefreshSprite();

@@ -45,7 +45,6 @@ public class PowerLimit : MonoBehaviour
 	{
 		if (PlayerPrefs.HasKey ("PowerTime")) { //如果有存紀錄
 			LoadPower ();
-			HuifuPower ();
 		} else { //如果沒有存紀錄
 			power = 10;
 			maxPower = 10;
@@ -90,8 +89,8 @@ public class PowerLimit : MonoBehaviour
 	{
 		Debug.Log ("Run load power.");
 		// Power arrives asynchronously from the cloud bucket, while maxPower and the time are set
-		// right away.
-		InfoManager.instance.GetBucket("power", p=>{power= p; RefreshPowerLabel();});
+		// right away; the stamina regained while away is added once it has arrived.
+		InfoManager.instance.GetBucket("power", p=>{power= p; HuifuPower (); RefreshPowerLabel();});
 		maxPower = 10;
 		lastAddPowerTime = DateTime.Parse (PlayerPrefs.GetString ("PowerTime"));
 	}

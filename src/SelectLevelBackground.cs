@@ -14,7 +14,8 @@ public class SelectLevelBackground : MonoBehaviour
 	private string[] _levelNames = {"grassland", "glacier", "forest"};
 	private float _startX;
 
-	void Start()
+	// Awake runs when the map is first shown, before ShowListObj scrolls it.
+	void Awake()
 	{
 		_startX = dragPanel.transform.localPosition.x;
 	}

@@ -34,8 +34,8 @@ public class Utils {
   }
 
   public static DateTime ToDateTime(long time) {
-    // time is in milliseconds. Multiplying by 10000 gives 100-nanosecond ticks.
-    return new DateTime(time * 10000, DateTimeKind.Utc).ToLocalTime().AddYears(1969);
+    // time is in milliseconds since 1970 (UTC).
+    return DateTimeOffset.FromUnixTimeMilliseconds(time).LocalDateTime;
   }
 
   public static long ToMilliseconds(int year, int month, int day, int hour) {
