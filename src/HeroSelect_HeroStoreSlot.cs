@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class HeroSelect_HeroStoreSlot : MonoBehaviour 
+public class HeroSelect_HeroStoreSlot : UnlockEffectSlot 
 {
 	#region param
 	/// <summary>
@@ -12,32 +12,15 @@ public class HeroSelect_HeroStoreSlot : MonoBehaviour
 	// The hero this store slot holds: FIGHTER, RABBI or BLACKCOAT.
 	public HeroSelect_HeroSlot.heroSlotState thisHero;
 	
-	public UISprite        uiSprite;
-	
 	public heroStoreSlotState thisSlotState;
 	
-	public GameData        usedGameData;
 	public HeroInfoBar     heroInfoBar;
 	
 	public HeroSelect_HeroSlot[] heroSlots;
-
-	public ParticleSystem unlockEffectParticle;
-	public RandomInCricle randInCircle;
-
-	public AudioClip unlockSound;
 	
 	// Index is the hero's fixed index in _inGameHeros.
 	static string[] heroNames = {"fighter", "rabbi", "blackcoat"};
 	static string[] heroSprites = {"level_btn_zsl1_1", "level_btn_fsl1_1", "level_btn_msl1_1"};
-	#endregion
-	#region API
-	public float moveTime
-	{
-		get
-		{
-			return randInCircle.durun;
-		}
-	}
 	#endregion
 	#region unity callback
 	void OnEnable()
@@ -117,27 +100,6 @@ public class HeroSelect_HeroStoreSlot : MonoBehaviour
 				}
 				break;
 		}
-	}
-
-	public void ShowUnlockEffect()
-	{
-		randInCircle.StartMove();
-		Invoke ("ShowParticle", randInCircle.durun - 0.1f);
-		if(usedGameData._soundState)
-			NGUITools.PlaySound(unlockSound);
-	}
-	
-	private void ShowParticle()
-	{
-		unlockEffectParticle.transform.position = uiSprite.transform.position;
-		unlockEffectParticle.gameObject.SetActive(true);
-		unlockEffectParticle.Play();
-		Invoke("HideParticle", 2);
-	}
-	
-	private void HideParticle()
-	{
-		unlockEffectParticle.gameObject.SetActive(false);
 	}
 	#endregion 
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PropSelect_Slot : MonoBehaviour 
+public class PropSelect_Slot : UnlockEffectSlot 
 {
 	#region param
 	/// <summary>
@@ -15,29 +15,12 @@ public class PropSelect_Slot : MonoBehaviour
 	public int            slotNumber;
 	public BuyControl     buyControl;
 	
-	public UISprite        uiSprite;
 	public UILabel         countLabel;
 	
 	public PropSlotState   _thisSlotState;
 	
-	public GameData        usedGameData;
-	
 	// The nine store slots, in propNames' order.
 	public PropSelect_Store[] propStoreSlots;
-
-	public ParticleSystem unlockEffectParticle;
-	public RandomInCricle randInCircle;
-
-	public AudioClip unlockSound;
-	#endregion
-	#region API
-	public float moveTime
-	{
-		get
-		{
-			return randInCircle.durun;
-		}
-	}
 	#endregion
 	#region unity callback
 	void OnEnable()
@@ -112,27 +95,6 @@ public class PropSelect_Slot : MonoBehaviour
 				RefreshSprite();
 				break;
 		}
-	}
-
-	public void ShowUnlockEffect()
-	{
-		randInCircle.StartMove();
-		Invoke ("ShowParticle", randInCircle.durun - 0.1f);
-		if(usedGameData._soundState)
-			NGUITools.PlaySound(unlockSound);
-	}
-	
-	private void ShowParticle()
-	{
-		unlockEffectParticle.transform.position = uiSprite.transform.position;
-		unlockEffectParticle.gameObject.SetActive(true);
-		unlockEffectParticle.Play();
-		Invoke("HideParticle", 2);
-	}
-	
-	private void HideParticle()
-	{
-		unlockEffectParticle.gameObject.SetActive(false);
 	}
 	#endregion 
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PropSelect_Store : MonoBehaviour 
+public class PropSelect_Store : UnlockEffectSlot 
 {
 	#region param
 	/// <summary>
@@ -12,13 +12,11 @@ public class PropSelect_Store : MonoBehaviour
 	// The prop this store slot sells: one of the prop values of PropSlotState.
 	public PropSelect_Slot.PropSlotState thisProp;
 	
-	public UISprite        uiSprite;
 	public UILabel         countLabel;
 	
 	public bool            isThisSlotLocked;
 	public SlotState       _thisSpriteState;
 	
-	public GameData        usedGameData;
 	public GameCostList    costList;
 	
 	public PropSelect_Slot[] propSlots;
@@ -28,23 +26,9 @@ public class PropSelect_Store : MonoBehaviour
 	public UILabel    propCostLabel;
 	public UILabel    buttonLabel;
 	public GameObject runButton;
-
-	public ParticleSystem unlockEffectParticle;
-	public RandomInCricle randInCircle;
-
-	public AudioClip unlockSound;
 	
 	// Shown names, in PropSelect_Slot.propNames' order; the same keys BuyControl's dialogs use.
 	static string[] propShowNames = {"闪电", "清除", "暴风雪", "增加芒果", "地震", "2级出场", "增援", "3级出场", "怒吼"};
-	#endregion
-	#region API
-	public float moveTime
-	{
-		get
-		{
-			return randInCircle.durun;
-		}
-	}
 	#endregion
 	#region unity callback
 	void OnEnable()
@@ -135,27 +119,6 @@ public class PropSelect_Store : MonoBehaviour
 				}
 			}
 		}
-	}
-
-	public void ShowUnlockEffect()
-	{
-		randInCircle.StartMove();
-		Invoke ("ShowParticle", randInCircle.durun - 0.1f);
-		if(usedGameData._soundState)
-			NGUITools.PlaySound(unlockSound);
-	}
-	
-	private void ShowParticle()
-	{
-		unlockEffectParticle.transform.position = uiSprite.transform.position;
-		unlockEffectParticle.gameObject.SetActive(true);
-		unlockEffectParticle.Play();
-		Invoke("HideParticle", 2);
-	}
-	
-	private void HideParticle()
-	{
-		unlockEffectParticle.gameObject.SetActive(false);
 	}
 	#endregion 
 }
