@@ -23,7 +23,6 @@ public static partial class Scene
 		PowerLimit power = data.AddComponent<PowerLimit>();
 		AudioSource music = data.AddComponent<AudioSource>();
 		music.clip = Clip("inMenu");
-		music.loop = true;
 
 		ui = Root("UI Root");
 		confirm = ConfirmDialog(ui);

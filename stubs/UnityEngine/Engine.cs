@@ -13,21 +13,18 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time, deltaTime, realtimeSinceStartup, unscaledDeltaTime;
+		public static float time, deltaTime, realtimeSinceStartup;
 		public static float timeScale = 1f;
-		public static int frameCount;
 		internal static float levelLoadTime;
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 
 		internal static void BeginFrame(float frame)
 		{
-			unscaledDeltaTime = frame;
 			deltaTime = frame * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += frame;
-			frameCount++;
 		}
-		internal static void Reset() { time = deltaTime = realtimeSinceStartup = unscaledDeltaTime = levelLoadTime = 0; timeScale = 1; frameCount = 0; }
+		internal static void Reset() { time = deltaTime = realtimeSinceStartup = levelLoadTime = 0; timeScale = 1; }
 	}
 
 	public static class Screen
@@ -36,7 +33,7 @@ namespace UnityEngine
 		public static int sleepTimeout;
 	}
 
-	public enum KeyCode { None, Escape, Return, Space, Menu, A }
+	public enum KeyCode { None, Escape, A }
 
 	public static class Input
 	{
@@ -51,7 +48,6 @@ namespace UnityEngine
 		public static void Log(object message) { Write(message); }
 		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
-		public static void LogException(Exception e) { Write("Error: " + e); }
 		static void Write(object message)
 		{
 			Host.Log.Add(message + "");
@@ -81,17 +77,11 @@ namespace UnityEngine
 
 		static void Set(string key, object value) { values[key] = JsonSerializer.SerializeToElement(value); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
 		{
 			return values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue;
-		}
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
 		}
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
@@ -99,8 +89,6 @@ namespace UnityEngine
 			return values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
 		}
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
 	}
 
 	/// <summary>Loads Resources/NAME.json beside the binary: "$type" names the asset class, the other keys are its fields.</summary>
@@ -174,7 +162,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
 	}
 
 	public class UnityException : Exception
@@ -232,7 +219,6 @@ namespace UnityEngine
 		/// <summary>No renderer draws here, so the screen reads back blank.</summary>
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
 
 		/// <summary>A real PNG of the texture's pixels (RGBA, no filter).</summary>
 		public byte[] EncodeToPNG()
@@ -309,8 +295,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool mute, loop;
-		public float volume = 1f, pitch = 1f;
+		public bool mute;
 		public bool isPlaying { get; private set; }
 		public AudioClip lastPlayed;
 		public void Play() { isPlaying = true; lastPlayed = clip; }
