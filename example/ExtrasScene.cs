@@ -19,7 +19,7 @@ public static partial class Scene
 		platform.nameInput = Obj("RegisterName", platform.registerPanel).AddComponent<UIInput>();
 		platform.passInput = Obj("RegisterPassword", platform.registerPanel).AddComponent<UIInput>();
 		platform.infoLabel = Label("RegisterInfo", platform.registerPanel);
-		Button("RegisterButton", platform.registerPanel, platform.gameObject, "Doregister");
+		Sprite(Button("RegisterButton", platform.registerPanel, platform.gameObject, "Doregister"), "btn_register");
 
 		Obj("TalkingData", ui).AddComponent<TalkingDataAnylizse>();
 		Obj("BackEvent", ui).AddComponent<BackEvent>();
@@ -44,16 +44,18 @@ public static partial class Scene
 		// button and a weapon slot.
 		GameObject inventory = Root("Inventory");
 		InvDatabase items = Obj("ItemDatabase", inventory).AddComponent<InvDatabase>();
-		items.items.Add(new InvBaseItem { id = 1, slot = InvBaseItem.Slot.Weapon, minItemLevel = 1, maxItemLevel = 5 });
-		items.items.Add(new InvBaseItem { id = 2, slot = InvBaseItem.Slot.Shield, minItemLevel = 1, maxItemLevel = 5 });
-		items.items.Add(new InvBaseItem { id = 3, slot = InvBaseItem.Slot.Head, minItemLevel = 2, maxItemLevel = 8 });
+		items.items.Add(new InvBaseItem { id = 1, name = "Sword", iconName = "icon_sword", slot = InvBaseItem.Slot.Weapon, minItemLevel = 1, maxItemLevel = 5 });
+		items.items.Add(new InvBaseItem { id = 2, name = "Shield", iconName = "icon_shield", slot = InvBaseItem.Slot.Shield, minItemLevel = 1, maxItemLevel = 5 });
+		items.items.Add(new InvBaseItem { id = 3, name = "Helmet", iconName = "icon_helmet", slot = InvBaseItem.Slot.Head, minItemLevel = 2, maxItemLevel = 8 });
 		GameObject equipment = Obj("Equipment", inventory);
 		InvEquipment worn = equipment.AddComponent<InvEquipment>();
 		equipment.AddComponent<EquipItems>().itemIDs = new[] { 1, 2 };
 		Button("EquipRandomButton", inventory).AddComponent<EquipRandomItem>().equipment = worn;
-		UIEquipmentSlot slot = Obj("WeaponSlot", inventory).AddComponent<UIEquipmentSlot>();
+		UIEquipmentSlot slot = Button("WeaponSlot", inventory).AddComponent<UIEquipmentSlot>();
 		slot.equipment = worn;
 		slot.slot = InvBaseItem.Slot.Weapon;
+		slot.icon = Sprite("WeaponIcon", slot.gameObject, "");
+		slot.label = Label("WeaponName", slot.gameObject);
 	}
 
 	static MatUse Picture(string name, GameObject parent, PicLoad pic, string picName, int materials)
@@ -96,9 +98,9 @@ public static partial class Scene
 			SetGameData set = Obj("Set" + level, panel).AddComponent<SetGameData>();
 			set.usedGameData = gameData;
 			set._selectLevelName = (SetGameData.SelectedLevelName)i;
-			set.levelCheck = Button(level + "Check", set.gameObject, set.gameObject, "SetAvailableLevel").AddComponent<UICheckbox>();
+			set.levelCheck = Checkbox(level + "Check", set.gameObject, "SetAvailableLevel");
 			set.smallGroup = Obj(level + "Group", set.gameObject);
-			set.smallLevelSlider = Button(level + "Slider", set.smallGroup, set.gameObject, "SetSmallLevel").AddComponent<UISlider>();
+			set.smallLevelSlider = Slider(level + "Slider", set.smallGroup, set.gameObject, "SetSmallLevel");
 			set.smallLevelShowLabel = Label(level + "Levels", set.smallGroup);
 		}
 		for (int i = 0; i < 3; i++)
@@ -107,9 +109,9 @@ public static partial class Scene
 			SetHeroData set = Obj("Set" + hero, panel).AddComponent<SetHeroData>();
 			set.usedGameData = gameData;
 			set._thisHero = (SetHeroData.SelectedHeroName)i;
-			set.heroCheck = Button(hero + "Check", set.gameObject, set.gameObject, "SetAvailableLevel").AddComponent<UICheckbox>();
+			set.heroCheck = Checkbox(hero + "Check", set.gameObject, "SetAvailableLevel");
 			set.smallGroup = Obj(hero + "Group", set.gameObject);
-			set.heroLevelSlider = Button(hero + "Slider", set.smallGroup, set.gameObject, "SetHeroLevel").AddComponent<UISlider>();
+			set.heroLevelSlider = Slider(hero + "Slider", set.smallGroup, set.gameObject, "SetHeroLevel");
 			set.heroLevelShowLabel = Label(hero + "Level", set.smallGroup);
 		}
 		for (int i = 0; i < 5; i++)
@@ -119,7 +121,7 @@ public static partial class Scene
 			set.usedGameData = gameData;
 			set._thisProp = (SetPropData.SelectedPropName)i;
 			set.showNameLabel = Label(prop + "Name", set.gameObject, prop);
-			set.PropCheck = Button(prop + "Check", set.gameObject, set.gameObject, "SetIsAvailable").AddComponent<UICheckbox>();
+			set.PropCheck = Checkbox(prop + "Check", set.gameObject, "SetIsAvailable");
 			set.smallGroup = Obj(prop + "Group", set.gameObject);
 			set.propCountInput = Obj(prop + "Input", set.smallGroup).AddComponent<UIInput>();
 			set.propCountShowLabel = Label(prop + "Count", set.smallGroup);
@@ -131,10 +133,29 @@ public static partial class Scene
 		mango.mangoInput = Obj("MangoInput", mango.gameObject).AddComponent<UIInput>();
 		Button("MangoSetButton", mango.gameObject, mango.gameObject, "SetData");
 
+		Root("Read").AddComponent<Read>();
+
 		GameObject run = Button("RunButton", panel);
 		run.AddComponent<RunProgram>().usedGameData = gameData;
 		Msg(run, run, "GoToRun");
 		gameData.startButton = run;
 		gameData.shopButton = run;
+	}
+
+	// NGUI's checkbox and slider send their function to the receiver after the change.
+	static UICheckbox Checkbox(string name, GameObject receiver, string function)
+	{
+		UICheckbox check = Button(name, receiver).AddComponent<UICheckbox>();
+		check.eventReceiver = receiver;
+		check.functionName = function;
+		return check;
+	}
+
+	static UISlider Slider(string name, GameObject parent, GameObject receiver, string function)
+	{
+		UISlider slider = Button(name, parent).AddComponent<UISlider>();
+		slider.eventReceiver = receiver;
+		slider.functionName = function;
+		return slider;
 	}
 }

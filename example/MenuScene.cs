@@ -26,9 +26,8 @@ public static partial class Scene
 
 		ui = Root("UI Root");
 		confirm = ConfirmDialog(ui);
-		infoBoard = Obj("ScreenInfoBoard", ui).AddComponent<ScreenInfoBoard>();
+		infoBoard = Obj("ScreenInfoBoard", ui, false).AddComponent<ScreenInfoBoard>();
 		infoBoard.infoLabel = Label("ScreenInfoLabel", infoBoard.gameObject);
-		infoBoard.infoLabel.enabled = false;
 
 		startPanel = Panel("StartPanel", ui, true);
 		levelMapPanel = Panel("LevelMapPanel", ui, false);
@@ -49,6 +48,10 @@ public static partial class Scene
 		BuildExtras();
 
 		gameData.mem = Get<ManagerMem>("ManagerMem");
+		// A tree pays its gift in 30 equal steps.
+		gameData._grasslandGiftCounts = 90;
+		gameData._glacierGiftCounts = 180;
+		gameData._forestGiftCounts = 270;
 		gameData.escapeObject = award.gameObject;
 		gameData.escapeMethod = "CloseAwardPanel";
 		gameData.startPanelTrans = startPanel.transform;

@@ -158,6 +158,9 @@ public static partial class Scene
 		hero.heroEffectDamageLabel = Label("Damage", go);
 		hero.heroEffectDamagePosition = Move(hero.heroEffectDamageLabel.gameObject, Vector3.zero, new Vector3(0, 40, 0), 0.7f);
 		hero.showMissLabel = Label("Miss", go, "Miss").gameObject;
+		// A prefab keeps the hit, max, level-up word and miss marks hidden until they are used.
+		hero.heroBeHitSprite.enabled = hero.heroMaxInfoSprite.enabled = hero.heroLevelUpWordSprite.enabled = false;
+		hero.showMissLabel.SetActive(false);
 		return go;
 	}
 
@@ -253,6 +256,7 @@ public static partial class Scene
 		story.talkerSprite = Sprite("StoryTalker", story.boardObj, "");
 		story.talkLabel = Label("StoryText", story.boardObj);
 		Button("StoryCloseButton", story.boardObj, go, "CloseStory");
-		Obj("TalkContent", ui).AddComponent<TalkContent>();
+		play.storyBoard = story;
+		play.talkContent = Obj("TalkContent", ui).AddComponent<TalkContent>();
 	}
 }

@@ -234,6 +234,7 @@ public static partial class Scene
 
 		ZFB alipay = Obj("ZFB", ui).AddComponent<ZFB>();
 		alipay.blackBoard = Sprite("ZFBBlackBoard", alipay.gameObject, "black");
+		alipay.blackBoard.enabled = false;
 		alipay.sf = store;
 
 		// The store's parts slide in one after another.

@@ -33,6 +33,7 @@ public class FacebookShare : MonoBehaviour
 
 	void SwitchUser()
 	{
+		infoControl.HideBuyInfo();
 		GetComponent<SocialScript>().Logout();
 		GetComponent<SocialScript>().Login(LoginCallback);
 	}

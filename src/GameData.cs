@@ -54,8 +54,8 @@ public class GameData : MonoBehaviour
 	public int _forestGiftCounts = 300;
 	
 	/// <summary>
-	/// Mango earned while logged out is held here, outside the stored total, until a later set
-	/// happens while logged in.
+	/// Mango earned or spent while logged out is held here, outside the stored total, until it is
+	/// merged into the cloud value at login.
 	/// </summary>
 	private int mangoCountCache;
     public int mangoCount
@@ -65,33 +65,24 @@ public class GameData : MonoBehaviour
             return mangoHeroPrefer.mango + mangoCountCache;
         }
 
-        // The setter does nothing when the value equals the stored count, and then no MangoChanged
-        // event is raised.
+        // The setter does nothing when the value equals the stored count and nothing is cached,
+        // and then no MangoChanged event is raised.
         set
         {
-            if(value != mangoHeroPrefer.mango)
+            if(value != mangoHeroPrefer.mango || mangoCountCache != 0)
             {
                 if(InfoManager.instance.Logined)
                 {
-                    if(mangoCountCache > 0)
-                    {
-                        // On the first logged-in write, the cached amount is added on top of the
-                        // new value and the cache is cleared.
-                        mangoHeroPrefer.mango = value + mangoCountCache;
-                        mangoCountCache = 0;
-                    }
-                    else
-                    {
-                        mangoHeroPrefer.mango = value;
-                    }
-
+                    // The value already holds the cache, which the getter adds: it is stored and
+                    // the cache cleared.
+                    mangoHeroPrefer.mango = value;
+                    mangoCountCache = 0;
                     mangoHeroPrefer.StoreMangos();
                 }
                 else
                 {
-                    // When logged out, the cache is overwritten, not added to. The getter still
-                    // adds it to the stored amount.
-                    mangoCountCache = value;
+                    // When logged out, only the change from the stored count is held.
+                    mangoCountCache = value - mangoHeroPrefer.mango;
                 }
 
                 if(MangoChanged != null)
@@ -147,9 +138,9 @@ public class GameData : MonoBehaviour
 
         mangoHeroPrefer.RefreshProps();
 
-        // Overwrites the balance with the cloud bucket value. This goes through the setter, so the
-        // offline cache is merged.
-        InfoManager.instance.GetBucket("mango", (cout) => { mangoCount = cout; });
+        // Overwrites the balance with the cloud bucket value, with what was earned or spent while
+        // logged out merged into it once.
+        InfoManager.instance.GetBucket("mango", (cout) => { mangoCount = cout + mangoCountCache; });
     }
 
     /// <summary>

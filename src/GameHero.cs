@@ -84,6 +84,8 @@ public abstract class GameHero : GameCharacter
 		// Either ice timer still pending means the ice object is still out of the pool and must be
 		// returned now.
 		if (IsInvoking ("RetrieveIcedObj") || IsInvoking ("HideIced")) {
+			CancelInvoke ("HideIced");
+			CancelInvoke ("RetrieveIcedObj");
 			RetrieveIcedObj ();
 		}
 		

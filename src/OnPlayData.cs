@@ -28,6 +28,8 @@ public class OnPlayData : MonoBehaviour {
 	public GameObjectPool icePool;
 
 	public AudioClip levelUp;
+	public StoryBoard storyBoard;
+	public TalkContent talkContent;
 
 	public int awardsMangoCount;
 	//放置一个英雄的花费
@@ -65,6 +67,8 @@ public class OnPlayData : MonoBehaviour {
 	private int _money;
 	private GameObject[,] _heroInArray = new GameObject[7, 5];
 	private bool _isPanelShown = false;
+	private TalkContent.LevelTalk[] _talks;
+	private int _talkIndex;
 
 	void Update () {
 		// Panels are shown at y 0 and parked above y 2000; the stage starts on the first frame this
@@ -130,6 +134,8 @@ public class OnPlayData : MonoBehaviour {
 		}
 
 		usedGameData.SetBackgroundMusicByFight ();
+		usedGameData.mem.MenuPicsUnload ();
+		usedGameData.mem.PlayPicsLoad ();
 
 		if (NewStage != null)
 			NewStage ();
@@ -137,6 +143,21 @@ public class OnPlayData : MonoBehaviour {
 			AniSeqRefresh ();
 		if (defaultHeroLevelChange != null)
 			defaultHeroLevelChange ();
+
+		// A new user is told the stage's talks, level_N for stage N+1, one line after another.
+		if (isNewUserState) {
+			System.Reflection.FieldInfo _field = typeof (TalkContent).GetField ("level_" + (usedGameData._currentUsedSmallGame - 1));
+			_talks = _field == null ? new TalkContent.LevelTalk[0] : (TalkContent.LevelTalk[]) _field.GetValue (talkContent);
+			_talkIndex = 0;
+			ShowNextTalk ();
+		}
+	}
+
+	void ShowNextTalk () {
+		if (_talkIndex < _talks.Length) {
+			TalkContent.LevelTalk _talk = _talks [_talkIndex++];
+			storyBoard.ShowStory (_talk.talker, _talk.content, gameObject, "ShowNextTalk");
+		}
 	}
 
 	/// <summary>
@@ -146,6 +167,8 @@ public class OnPlayData : MonoBehaviour {
 		ClearField ();
 		summaryDisplay.CloseSummary ();
 		usedGameData.SetBackgroundMusicByMenu ();
+		usedGameData.mem.PlayPicsUnload ();
+		usedGameData.mem.MenuPicsLoad ();
 		menuButton.SwitchPanel ();
 	}
 

@@ -222,14 +222,10 @@ public class ChoiceTests : GameTest
 		Assert.Equal("1", Text("FighterLevel"));
 		Assert.Equal("0", Text("MangoCount"));
 
-		Get<UICheckbox>("GlacierCheck").isChecked = true;
 		Click("GlacierCheck");
-		Get<UISlider>("GrasslandSlider").sliderValue = 0.25f;
-		Click("GrasslandSlider");
-		Get<UICheckbox>("RabbiCheck").isChecked = true;
+		UICamera.Press(Scene.Find("GrasslandSlider"), new Vector2(25, 0), true); // a quarter along the bar
 		Click("RabbiCheck");
-		Get<UISlider>("RabbiSlider").sliderValue = 0.5f;
-		Click("RabbiSlider");
+		UICamera.Press(Scene.Find("RabbiSlider"), new Vector2(50, 0), true);
 		Get<UIInput>("LightingInput").text = "5";
 		Click("LightingCountButton");
 		Get<UIInput>("MangoInput").text = "300";

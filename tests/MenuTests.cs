@@ -128,15 +128,23 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void MangoEarnedLoggedOutIsHeldInTheCache()
+	public void MangoEarnedLoggedOutIsHeldAndMergedOnceAtLogin()
 	{
-		Run();
-		InfoManager.instance.Logined = false; // the connection is lost
-		Click("AwardGetButton");
-		Assert.Equal(20, Game.mangoCount);
-		Assert.Equal("20", Text("ConfirmMango"));
+		Scene.Start(Data);
+		Host.Offline = true; // the login's answer fails; it retries
+		Click("ReviewLink");
+		Host.Pause(false); // back from the review: 500 mango
+		Assert.False(InfoManager.instance.Logined);
+		Assert.Equal(500, Game.mangoCount);
 		Assert.Equal(0, PlayerPrefs.GetInt("mango"));
-		Assert.Equal(0, Cloud("mango"));
+		Host.Offline = false;
+		Scene.Advance(1);
+		Assert.True(InfoManager.instance.Logined);
+		Assert.Equal(500, Game.mangoCount);
+		Assert.Equal(500, Cloud("mango"));
+		Game.mangoCount -= 200;
+		Assert.Equal(300, PlayerPrefs.GetInt("mango"));
+		Assert.Equal(300, Cloud("mango"));
 	}
 
 	[Fact]
@@ -227,20 +235,19 @@ public class MenuTests : GameTest
 		Click("StageBackButton");
 		Assert.True(Shown("GrasslandTreeHarvest"));
 		Assert.False(Shown("GlacierTreeHarvest"));
-		Assert.Equal("你可以收获100芒果啦！", Text("GrasslandTreeInfo"));
+		Assert.Equal("你可以收获90芒果啦！", Text("GrasslandTreeInfo"));
 		Click("GrasslandTreeHarvest");
 		Scene.Advance(3);
-		int mango = PlayerPrefs.GetInt("mango");
-		Assert.True(mango >= 90); // 100 in 30 integer steps adds 90: reported
-		Assert.Equal(mango.ToString(), Text("MangoCountLabel"));
-		Assert.Equal(mango, Cloud("mango"));
+		Assert.Equal(90, PlayerPrefs.GetInt("mango"));
+		Assert.Equal("90", Text("MangoCountLabel"));
+		Assert.Equal(90, Cloud("mango"));
 		Assert.False(Shown("GrasslandTreeHarvest"));
 		Assert.False(Shown("GrasslandMango7"));
 		Assert.StartsWith("距离芒果成熟 3:59:", Text("GrasslandTreeInfo"));
 		try { Host.FrameTime = 61; Scene.Advance(4 * 3600); }
 		finally { Host.FrameTime = 1f / 30f; }
 		Assert.True(Shown("GrasslandTreeHarvest"));
-		Assert.Equal("你可以收获100芒果啦！", Text("GrasslandTreeInfo"));
+		Assert.Equal("你可以收获90芒果啦！", Text("GrasslandTreeInfo"));
 		GameData.isNetConnected = false;
 		Scene.Step();
 		Assert.Equal("断网状态无法采摘芒果！", Text("GrasslandTreeInfo"));

@@ -97,6 +97,7 @@ public class PlayTests : GameTest
 	public void PressShowsTheHeroAndReleaseOnTheSameCellPlacesIt()
 	{
 		EnterPlay(true);
+		Assert.False(Shown("StoryBoardPanel"));
 		Touch(Board, Cell(1, 2), true);
 		Assert.True(Shown("WillPlaceHero"));
 		Assert.Equal("level_btn_zsl1_3", Sprite("WillPlaceHero"));
@@ -367,9 +368,9 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void StoryShowsTheTalkAndClosingSendsTheAfterMethod()
+	public void AFirstRunsStageStartTellsItsTalksInTurn()
 	{
-		Scene.Start(Data);
+		EnterPlay();
 		TalkContent talk = Get<TalkContent>("TalkContent");
 		var lines = new[] { talk.level_0, talk.level_1, talk.level_2, talk.level_3, talk.level_4, talk.level_5, talk.level_6 };
 		for (int level = 0; level < lines.Length; level++)
@@ -379,21 +380,22 @@ public class PlayTests : GameTest
 				Assert.Equal("lt" + level + i, lines[level][i].content);
 			}
 
-		StoryBoard story = Get<StoryBoard>("StoryBoard");
-		bool sound = Game.GetSoundState();
-		story.ShowStory(talk.level_1[0].talker, talk.level_1[0].content, Scene.Find("GameData"), "SwitchSoundState");
-		Assert.True(Shown("StoryBoardPanel"));
-		Assert.Equal("level_session_1_boss1", Sprite("StoryTalker"));
-		Assert.Equal("lt10", Text("StoryText"));
-		Click("StoryCloseButton");
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.True(Shown("StoryBoardPanel"));
+			Assert.Equal("level_session_emirate", Sprite("StoryTalker"));
+			Assert.Equal("lt0" + i, Text("StoryText"));
+			Click("StoryCloseButton");
+		}
 		Assert.False(Shown("StoryBoardPanel"));
-		Assert.NotEqual(sound, Game.GetSoundState());
 
 		// Cleared, not closed: nothing is sent.
+		bool sound = Game.GetSoundState();
+		StoryBoard story = Get<StoryBoard>("StoryBoard");
 		story.ShowStory("level_session_emirate", "lt00", Scene.Find("GameData"), "SwitchSoundState");
 		story.ClearCloseStory();
 		Click("StoryCloseButton");
-		Assert.NotEqual(sound, Game.GetSoundState());
+		Assert.Equal(sound, Game.GetSoundState());
 		NoErrors();
 	}
 

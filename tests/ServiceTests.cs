@@ -175,15 +175,17 @@ public class ServiceTests : GameTest
 		Scene.Advance(0.5f);
 		Assert.Equal("menu_bg", menu[0].mainTexture.name);
 
-		GameObject mem = Scene.Find("ManagerMem");
-		mem.SendMessage("PlayPicsLoad");
+		Scene.Advance(0.5f);
+		Click("AwardCloseButton");
+		Click("StartButton");
+		Click("HeroNextButton");
+		Click("FightButton");
+		Scene.Advance(1.5f);
+		Assert.Null(menu[0].mainTexture);
 		Assert.Equal("play_bg", play[0].mainTexture.name);
 		Assert.Same(play[0].mainTexture, play[1].mainTexture);
-		mem.SendMessage("PlayPicsUnload");
+		Click("PlayMenuButton");
 		Assert.All(play, m => Assert.Null(m.mainTexture));
-		mem.SendMessage("MenuPicsUnload");
-		Assert.Null(menu[0].mainTexture);
-		mem.SendMessage("MenuPicsLoad");
 		Assert.Equal("menu_bg", menu[0].mainTexture.name);
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for the base item of NGUI's inventory example (replaces NGUI): an item kind with the
-// slot it is worn in and its level range.
+// slot it is worn in, its level range, its name and its icon's sprite name.
 [System.Serializable]
 public class InvBaseItem
 {
@@ -15,6 +15,8 @@ public class InvBaseItem
 	}
 
 	public int id;
+	public string name;
+	public string iconName;
 	public Slot slot;
 	public int minItemLevel;
 	public int maxItemLevel;

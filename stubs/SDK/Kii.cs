@@ -1,6 +1,6 @@
 // Stand-in for the Kii cloud SDK (KiiCorp.Cloud.Storage) and its server: the game's two server scripts
 // (login, getCurrentTime) and per-user buckets of objects, kept in "kii-cloud.json" in the data folder.
-// Every answer comes on a later frame through Host.Later.
+// Every answer comes on a later frame through Host.Later; while the host is offline, a lost connection's error.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -43,6 +43,16 @@ namespace KiiCorp.Cloud.Storage
 		{
 			return new KiiServerCodeEntry(name);
 		}
+
+		// Answers on a later frame, or fails as a lost connection would while the host is offline.
+		internal static void Later(Action answer, Action<Exception> lost)
+		{
+			Host.Later(() =>
+			{
+				if (Host.Offline) lost(new Exception("network unreachable"));
+				else answer();
+			});
+		}
 	}
 
 	public class KiiServerCodeEntry
@@ -56,7 +66,7 @@ namespace KiiCorp.Cloud.Storage
 
 		public void Execute(KiiServerCodeEntryArgument args, KiiServerCodeEntryCallback callback)
 		{
-			Host.Later(() =>
+			Kii.Later(() =>
 			{
 				JsonObject returned = new JsonObject();
 				switch (_name)
@@ -72,7 +82,7 @@ namespace KiiCorp.Cloud.Storage
 						return;
 				}
 				callback(this, args, new KiiServerCodeExecResult(returned), null);
-			});
+			}, e => callback(this, args, null, e));
 		}
 
 		// login: finds or makes the user of this device and returns its token; a new user gets one
@@ -129,7 +139,7 @@ namespace KiiCorp.Cloud.Storage
 
 		public static void LoginWithToken(string token, KiiUserCallback callback)
 		{
-			Host.Later(() =>
+			Kii.Later(() =>
 			{
 				foreach (KeyValuePair<string, KiiCloudUser> user in KiiCloudData.Load().users)
 				{
@@ -141,7 +151,7 @@ namespace KiiCorp.Cloud.Storage
 					}
 				}
 				callback(null, new Exception("invalid token"));
-			});
+			}, e => callback(null, e));
 		}
 
 		public KiiBucket Bucket(string name)
@@ -172,7 +182,7 @@ namespace KiiCorp.Cloud.Storage
 		// Every query matches all objects of the bucket.
 		public void Query(KiiQuery query, KiiQueryCallback<KiiObject> callback)
 		{
-			Host.Later(() =>
+			Kii.Later(() =>
 			{
 				KiiCloudUser user;
 				if (!KiiCloudData.Load().users.TryGetValue(_deviceId, out user))
@@ -188,7 +198,7 @@ namespace KiiCorp.Cloud.Storage
 						result.Add(new KiiObject(_deviceId, _name, obj.id, new Dictionary<string, JsonElement>(obj.fields)));
 				}
 				callback(result, null);
-			});
+			}, e => callback(null, e));
 		}
 	}
 
@@ -220,7 +230,7 @@ namespace KiiCorp.Cloud.Storage
 		// Writes this object's fields over the stored object of the same id.
 		public void Save(bool overwrite, KiiObjectCallback callback)
 		{
-			Host.Later(() =>
+			Kii.Later(() =>
 			{
 				KiiCloudData data = KiiCloudData.Load();
 				KiiCloudUser user;
@@ -232,7 +242,7 @@ namespace KiiCorp.Cloud.Storage
 				user.buckets[_bucket].Find(o => o.id == _id).fields = new Dictionary<string, JsonElement>(_fields);
 				data.Save();
 				callback(this, null);
-			});
+			}, e => callback(null, e));
 		}
 	}
 }

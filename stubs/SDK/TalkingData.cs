@@ -1,5 +1,5 @@
 // Stand-in for the TalkingData game analytics SDK (TalkingDataGA, TDGAAccount, TDGAVirtualCurrency, TDGAItem):
-// it sends nothing and records each call it is told, as one line in TalkingDataGA.Records.
+// it sends nothing and records each call it is told, as one line in TalkingDataGA.Records and in the log.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,6 +12,7 @@ public static class TalkingDataGA
 	internal static void Record(string line)
 	{
 		Records.Add(line);
+		Debug.Log("TalkingData: " + line);
 	}
 
 	public static void OnStart(string appId, string channelId)

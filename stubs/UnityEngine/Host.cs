@@ -29,6 +29,8 @@ namespace UnityEngine
 		/// <summary>The level Application.LoadLevel asked for, -1 if none.</summary>
 		public static int RequestedLevel = -1;
 		public static bool QuitRequested;
+		/// <summary>The connection is lost: the stand-in servers answer with an error.</summary>
+		public static bool Offline;
 
 		/// <summary>The data folder (setting: GAME_DATA_DIR); PlayerPrefs and the stand-ins' stores live there.</summary>
 		public static string DataFolder = Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? "gamedata";
@@ -42,7 +44,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToList()) DestroyNow(go);
 			objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); invokes.Clear(); later.Clear();
 			releasing.Clear(); released.Clear(); Log.Clear();
-			RequestedLevel = -1; QuitRequested = false;
+			RequestedLevel = -1; QuitRequested = false; Offline = false;
 			Time.Reset();
 			Application.loadedLevel = 0;
 			DataFolder = dataFolder;
@@ -64,6 +66,16 @@ namespace UnityEngine
 
 		/// <summary>Input.GetKeyUp(key) is true during the next frame.</summary>
 		public static void ReleaseKey(KeyCode key) { releasing.Add(key); }
+
+		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to every active script.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour b in behaviours.Where(b => b.gameObject.activeInHierarchy).ToList())
+			{
+				MethodInfo m = FindMethod(b.GetType(), "OnApplicationPause");
+				if (m != null) Call(b, m, paused);
+			}
+		}
 
 		public static void Advance(float seconds)
 		{

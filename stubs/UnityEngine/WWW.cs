@@ -1,5 +1,6 @@
 // Stand-in for Unity's WWW and WWWForm: no sockets; each request goes in process to the stand-in server for
-// its URL's host and is answered on a later frame (Host.Later). An unknown host or path gives www.error.
+// its URL's host and is answered on a later frame (Host.Later). An unknown host or path, or a lost
+// connection (Host.Offline), gives www.error.
 using System;
 using System.Collections.Generic;
 
@@ -44,7 +45,9 @@ namespace UnityEngine
 			{
 				Uri uri = new Uri(url);
 				Func<Uri, WWWForm, string> server;
-				if (!Servers.TryGetValue(uri.Host, out server))
+				if (Host.Offline)
+					error = "Couldn't connect to host '" + uri.Host + "'";
+				else if (!Servers.TryGetValue(uri.Host, out server))
 					error = "Couldn't resolve host '" + uri.Host + "'";
 				else if ((text = server(uri, form)) == null)
 				{
