@@ -161,7 +161,7 @@ public class OnPlayData : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clears the field and shows the menu.
+	/// Clears the field, closes a story still open and shows the menu.
 	/// </summary>
 	public void ReturnMenu () {
 		ClearField ();
@@ -169,6 +169,7 @@ public class OnPlayData : MonoBehaviour {
 		usedGameData.SetBackgroundMusicByMenu ();
 		usedGameData.mem.PlayPicsUnload ();
 		usedGameData.mem.MenuPicsLoad ();
+		storyBoard.ClearCloseStory ();
 		menuButton.SwitchPanel ();
 	}
 

@@ -360,6 +360,7 @@ public class PlayTests : GameTest
 		play.summaryDisplay.ShowSummary(false, 30, 0, 2);
 		Click("SummaryMenuButton");
 		Assert.True(Shown("StartPanel"));
+		Assert.False(Shown("StoryBoardPanel"));
 		Assert.Equal(0f, Scene.Find("StartPanel").transform.localPosition.y);
 		Assert.False(Shown("PlayPanel"));
 		Assert.Equal(0, Fighters());
