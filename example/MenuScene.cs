@@ -189,8 +189,8 @@ public static partial class Scene
 			Msg(enter, enter, "SwitchPanel");
 			display.objectList[i] = BuildTree(pages, i, page, mangoLabel);
 		}
-		display.level2Lock = Lock("GlacierLock", pages, 1023);
-		display.level3Lock = Lock("ForestLock", pages, 2046);
+		display.level2Lock = Lock("GlacierLock", pages, 1);
+		display.level3Lock = Lock("ForestLock", pages, 2);
 
 		UIPanelBotton loaded = Switch(stageLoadingPanel.gameObject, stageLoadingPanel, stagePanel);
 		WaitOpenStage wait = stageLoadingPanel.gameObject.AddComponent<WaitOpenStage>();
@@ -198,12 +198,15 @@ public static partial class Scene
 		wait.myButton = loaded;
 	}
 
-	static IsLocked Lock(string name, GameObject parent, float x)
+	static IsLocked Lock(string name, GameObject parent, int level)
 	{
 		UISprite sprite = Sprite(name, parent, "level_lock");
-		sprite.transform.localPosition = new Vector3(x, 0, 0);
+		sprite.transform.localPosition = new Vector3(1023 * level, 0, 0);
 		Scale(sprite.gameObject, Vector3.one, Vector3.zero);
-		return sprite.gameObject.AddComponent<IsLocked>();
+		IsLocked locked = sprite.gameObject.AddComponent<IsLocked>();
+		locked.usedGameData = gameData;
+		locked.levelName = levelNames[level];
+		return locked;
 	}
 
 	// A level's mango tree: the harvest button, its label and seven mangos flying to the counter.

@@ -39,6 +39,7 @@ public static partial class Scene
 		GameObject propButton = Button("LightingPropButton", panel);
 		PropButton prop = propButton.AddComponent<PropButton>();
 		prop.usedGameData = gameData;
+		prop.usedOnPlayData = play;
 		prop.propName = "lighting";
 		prop.countLabel = Label("LightingPropCount", propButton);
 
@@ -75,7 +76,9 @@ public static partial class Scene
 				GameObject body = Obj("Boss" + level + Cap(levelNames[map]), bosses, false);
 				body.tag = "StoneMan";
 				Sprite(body, "boss" + level + "_" + levelNames[map]);
-				body.AddComponent<StoneMan>().bloodSlider = Obj("Blood", body).AddComponent<UISlider>();
+				StoneMan man = body.AddComponent<StoneMan>();
+				man.bloodSlider = Obj("Blood", body).AddComponent<UISlider>();
+				man.level = level;
 				pool.bodyObjList[map] = body;
 			}
 			bodies.bossTransform[level - 1] = pool;

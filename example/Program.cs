@@ -19,7 +19,7 @@ public static class Program
   wait SECONDS               let game time pass
   pause, resume              the app goes to the background, comes back
   net off, net on            the connection is lost, comes back
-  show                       what the active labels and sprites show
+  show                       what the active labels, sprites and pictured materials show
   quit";
 
 	static Vector2 touch;
@@ -101,6 +101,9 @@ public static class Program
 			string name = sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName) ? " [" + sprite.spriteName + "]" : "";
 			if (text + name != "") Console.WriteLine("  " + go.name + ":" + text + name);
 		}
+		foreach (MatUse use in Scene.All().Select(g => g.GetComponent<MatUse>()).Where(u => u != null))
+			foreach (Material mat in use.mats.Where(m => m.mainTexture != null))
+				Console.WriteLine("  " + mat.name + ": picture " + mat.mainTexture.name);
 		if (SocialScript.message != "") Console.WriteLine("  Facebook log:" + SocialScript.message.Replace("\n", "\n    "));
 	}
 }

@@ -2,6 +2,8 @@ using UnityEngine;
 
 public abstract class GameCharacter : MonoBehaviour {
 	//共有属性,人物
+	// Serialized, so a prefab carries its level.
+	[SerializeField]
 	private int _level;
 	public UISlider bloodSlider;
 	/// <summary>

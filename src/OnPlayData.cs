@@ -205,6 +205,9 @@ public class OnPlayData : MonoBehaviour {
 
 	//怒吼按钮: 场上英雄怒吼 bellowTime 秒
 	void Bellow () {
+		// A press while a bellow runs does nothing.
+		if (IsInvoking ("EndBellow"))
+			return;
 		if (BellowHero != null)
 			BellowHero ();
 		Invoke ("EndBellow", bellowTime);

@@ -64,9 +64,11 @@ public class PowerLimit : MonoBehaviour
 		// Whole 10-minute steps only: 35 minutes gives 3 stamina.
 		int minTime = (int)(cuTime.TotalMinutes / 10);
 		
+		// The time is moved on by the whole steps only, so the part of a step that has passed
+		// counts toward the next one.
 		if (minTime > 0) {
+			lastAddPowerTime = lastAddPowerTime.AddMinutes ((currentTime < gameTime ? -10 : 10) * minTime);
 			AddPower (minTime);
-			lastAddPowerTime = GameData.currentTime ();
 		}
 	}
 

@@ -159,8 +159,8 @@ public class MenuTests : GameTest
 		Assert.False(Shown("PowerInfoPanel"));
 		Assert.True(Shown("PlayPanel"));
 		Assert.Equal(9, Cloud("power"));
-		try { Host.FrameTime = 61; Scene.Advance(600); }
-		finally { Host.FrameTime = 1f / 30f; }
+		PowerLimit.playerPower.SubPower(2);
+		Scene.Advance(1800); // three periods, each one regained
 		Assert.Equal("10/10", Text("PropPowerLabel"));
 		Clean();
 	}

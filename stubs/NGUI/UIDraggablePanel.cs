@@ -1,8 +1,14 @@
-// Stand-in for NGUI's UIDraggablePanel (replaces NGUI): moves the panel; no clipping, no dragging.
+// Stand-in for NGUI's UIDraggablePanel (replaces NGUI): moves the panel, and a drag on it moves it
+// along x by the drag; no clipping, no momentum.
 using UnityEngine;
 
 public class UIDraggablePanel : MonoBehaviour
 {
+	void OnDrag (Vector2 delta)
+	{
+		MoveRelative (new Vector3 (delta.x, 0, 0));
+	}
+
 	public void MoveRelative (Vector3 relative)
 	{
 		transform.localPosition += relative;

@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK (FB, FBResult, Facebook.HttpMethod): a local sign-in with one account whose
-// profile and friends the host or a test may set, and a Graph answering /me, pictures and me/photos.
+// profile and friends the host or a test may set, and a Graph answering /me, pictures and me/photos
+// (each photo it is given is also written to the log).
 // Every answer comes on a later frame through Host.Later.
 using System.Collections.Generic;
 using System.Text.Json;
@@ -92,8 +93,11 @@ public static class FB
 			}
 			else if (method == Facebook.HttpMethod.POST && path == "me/photos")
 			{
-				foreach (byte[] photo in formData.BinaryFields.Values)
-					AccountPhotos.Add(photo);
+				foreach (KeyValuePair<string, byte[]> photo in formData.BinaryFields)
+				{
+					AccountPhotos.Add(photo.Value);
+					Debug.Log("Facebook: photo " + photo.Key + ", " + photo.Value.Length + " bytes");
+				}
 				callback(new FBResult(JsonSerializer.Serialize(new { id = AccountPhotos.Count.ToString() }), null));
 			}
 			else
