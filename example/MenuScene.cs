@@ -48,10 +48,6 @@ public static partial class Scene
 		BuildExtras();
 
 		gameData.mem = Get<ManagerMem>("ManagerMem");
-		// A tree pays its gift in 30 equal steps.
-		gameData._grasslandGiftCounts = 90;
-		gameData._glacierGiftCounts = 180;
-		gameData._forestGiftCounts = 270;
 		gameData.escapeObject = award.gameObject;
 		gameData.escapeMethod = "CloseAwardPanel";
 		gameData.startPanelTrans = startPanel.transform;

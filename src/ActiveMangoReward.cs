@@ -148,9 +148,9 @@ public class ActiveMangoReward : MonoBehaviour
 
 	private void ShowAddMango()
 	{
-		// One of 30 equal steps. For example, 90 gift mangos add 3 per tick. The total is stored
-		// only once, after the last tick.
-		usedGameData.mangoHeroPrefer.mango += levelGiftCounts / 30;
+		// One of 30 steps. For example, 100 gift mangos add 3 or 4 per tick, 100 in all. The total
+		// is stored only once, after the last tick.
+		usedGameData.mangoHeroPrefer.mango += levelGiftCounts * (addMangoTimes + 1) / 30 - levelGiftCounts * addMangoTimes / 30;
 		ShowMangoCountLabel();
 		addMangoTimes ++;
 		if (addMangoTimes % 2 == 0) {

@@ -583,7 +583,7 @@ public class BuyControl : MonoBehaviour {
 			if(lightingStoreSlot.gameObject.activeInHierarchy){
 				lightingStoreSlot.RefreshSprite(false);
 				PropSlotRefresh(PropSelect_Slot.PropSlotState.LIGHTING);
-			}else if(summaryPropPanel.gameObject.activeSelf){
+			}else if(summaryPropPanel.gameObject.activeInHierarchy){
 				summaryPropPanel.RefreshPropCount();
 			}else if(propButton != null){
 				propButton.RefreshPropCount();

@@ -57,6 +57,7 @@ public class FacebookShare : MonoBehaviour
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex.Apply();
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
 		
 		WWWForm wwwForm = new WWWForm();
         // The screenshot is posted as a PNG form field. The first argument is the field name.

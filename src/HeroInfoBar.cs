@@ -105,17 +105,16 @@ public class HeroInfoBar : MonoBehaviour
 	public void InitInfoBar()
 	{
 		GetComponent<EscapeSet>().SetMethod();
-		// Rebuilds the bar from the hero type text now shown. This only matches untranslated text,
-		// so in English no case applies.
+		// Rebuilds the bar from the hero type text now shown, in the language it is shown in.
 		switch(heroTypeLabel.text)
 		{
-			case "近程单位，防御型":
+			case string t when t == Localization.instance.Get("近程单位，防御型"):
 				SelectHero(HeroSelect_HeroSlot.heroSlotState.FIGHTER);
 				break;
-			case "远程单位，魔法型":
+			case string t when t == Localization.instance.Get("远程单位，魔法型"):
 				SelectHero(HeroSelect_HeroSlot.heroSlotState.RABBI);
 				break;
-			case "远程单位，加血型":
+			case string t when t == Localization.instance.Get("远程单位，加血型"):
 				SelectHero(HeroSelect_HeroSlot.heroSlotState.BLACKCOAT);
 				break;
 		}
@@ -127,6 +126,8 @@ public class HeroInfoBar : MonoBehaviour
 	public void UnlockHeorInfo(HeroSelect_HeroSlot.heroSlotState heroState)
 	{
 		runButton.SetActive(true);
+		mangoSprite.enabled = true;
+		heroCostLabel.enabled = true;
 		buttonLabel.text = Localization.instance.Get("解锁");
 		switch(heroState)
 		{

@@ -134,9 +134,8 @@ public class InfoManager : MonoBehaviour
                 }
                 return;
             }
-            // The bucket must already hold an object, since an empty result has no element 0. Only
-            // the first object is overwritten.
-            KiiObject obj = result[0];
+            // Only the first object is overwritten; an empty bucket gets a new one.
+            KiiObject obj = result.Count > 0 ? result[0] : bucket.NewKiiObject();
             obj["value"] = value;
             // A failed save repeats the whole query, so one retry count covers both steps.
             obj.Save(true, delegate(KiiObject updateObj, Exception e2)
@@ -164,7 +163,8 @@ public class InfoManager : MonoBehaviour
     //获取数据
     public void GetBucket(string bucketName, Action<int> callback)
     {
-        // The callback gets a value only on success. After retries run out it is never called.
+        // The callback gets a value only on success, 0 for an empty bucket. After retries run out
+        // it is never called.
         int val = 0;
         KiiBucket bucket = KiiUser.CurrentUser.Bucket(bucketName);
         bucket.Query(new KiiQuery(), delegate(KiiQueryResult<KiiObject> result, Exception e)
@@ -183,8 +183,11 @@ public class InfoManager : MonoBehaviour
                 }
                 return;
             }
-            KiiObject obj = result[0];
-            val = obj.GetInt("value");
+            if (result.Count > 0)
+            {
+                KiiObject obj = result[0];
+                val = obj.GetInt("value");
+            }
             retry = 3;
             Debug.Log("获取的数值" + val);
             if (callback != null)

@@ -111,7 +111,7 @@ public class MilatoDATA : MonoBehaviour {
 	//注册身份
 	private void Register(string username,string password, Action<string> callback)
 	{
-		string URL = "http://api.game.example/index.php?m=api&t=reg";
+		string URL = "https://api.game.example/index.php?m=api&t=reg";
 
 		Dictionary<string,string> args = new Dictionary<string, string> ();
 		args.Add("username",username);
@@ -155,7 +155,7 @@ public class MilatoDATA : MonoBehaviour {
 	//登陆
 	private void Login()
 	{
-		string URL = "http://api.game.example/index.php?m=api&t=login";
+		string URL = "https://api.game.example/index.php?m=api&t=login";
 		Dictionary<string,string> args = new Dictionary<string, string> ();
 		args.Add("username",PlayerPrefs.GetString("username"));
 		args.Add("password",PlayerPrefs.GetString("password"));
@@ -168,8 +168,8 @@ public class MilatoDATA : MonoBehaviour {
 		                       (string s)=>{
 		
 		
-			isLogin = true;
 			Hashtable ijo = MiniJSON.jsonDecode(s) as Hashtable;
+			isLogin = ijo["type"].ToString() == "success";
 		}));
 	}
 

@@ -37,6 +37,7 @@ public class PowerLimit : MonoBehaviour
 		} else if (playerPower != this) {
 			// Destroys only this component, not its GameObject.
 			Destroy (this);
+			return;
 		}
 		InfoManager.instance.OnLogin += this.SetData;
 	}
@@ -90,14 +91,17 @@ public class PowerLimit : MonoBehaviour
 	private void LoadPower ()//讀取於loading 之後 10分鐘一次
 	{
 		Debug.Log ("Run load power.");
-		// Power arrives asynchronously from the cloud bucket, while maxPower and the time are set
-		// right away; the stamina regained while away is added once it has arrived.
-		InfoManager.instance.GetBucket("power", p=>{power= p; HuifuPower (); RefreshPowerLabel();});
+		// Power and maxPower arrive asynchronously from the cloud buckets, maxPower first, while the
+		// time is set right away; the stamina regained while away is added once both have arrived.
+		InfoManager.instance.GetBucket("maxPower", m=>{maxPower = m;
+			InfoManager.instance.GetBucket("power", p=>{power= p; HuifuPower (); RefreshPowerLabel();});});
 		maxPower = 10;
 		lastAddPowerTime = DateTime.Parse (PlayerPrefs.GetString ("PowerTime"));
 	}
 	void OnDestroy ()
 	{
+		if (playerPower != this) return;
+		InfoManager.instance.OnLogin -= this.SetData;
 		SavePower ();
 	}
 	public void AddMaxPower (int added)//增加體力最大值

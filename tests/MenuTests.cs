@@ -192,9 +192,20 @@ public class MenuTests : GameTest
 	{
 		Run();
 		PowerLimit.playerPower.SubPower(5);
+		PowerLimit.playerPower.AddMaxPower(2);
 		Rerun("PowerTime", TimeSpan.FromMinutes(25));
-		Assert.Equal("7/10", Text("PowerLabel"));
+		Assert.Equal("7/12", Text("PowerLabel"));
 		Assert.Equal(7, Cloud("power"));
+	}
+
+	[Fact]
+	public void ASecondStaminaComponentLeavesTheStoredStamina()
+	{
+		Run();
+		Scene.Find("GameData").AddComponent<PowerLimit>();
+		Scene.Step();
+		Assert.Equal(10, Cloud("power"));
+		Assert.Equal("10/10", Text("PowerLabel"));
 	}
 
 	[Fact]
@@ -235,19 +246,19 @@ public class MenuTests : GameTest
 		Click("StageBackButton");
 		Assert.True(Shown("GrasslandTreeHarvest"));
 		Assert.False(Shown("GlacierTreeHarvest"));
-		Assert.Equal("你可以收获90芒果啦！", Text("GrasslandTreeInfo"));
+		Assert.Equal("你可以收获100芒果啦！", Text("GrasslandTreeInfo"));
 		Click("GrasslandTreeHarvest");
 		Scene.Advance(3);
-		Assert.Equal(90, PlayerPrefs.GetInt("mango"));
-		Assert.Equal("90", Text("MangoCountLabel"));
-		Assert.Equal(90, Cloud("mango"));
+		Assert.Equal(100, PlayerPrefs.GetInt("mango"));
+		Assert.Equal("100", Text("MangoCountLabel"));
+		Assert.Equal(100, Cloud("mango"));
 		Assert.False(Shown("GrasslandTreeHarvest"));
 		Assert.False(Shown("GrasslandMango7"));
 		Assert.StartsWith("距离芒果成熟 3:59:", Text("GrasslandTreeInfo"));
 		try { Host.FrameTime = 61; Scene.Advance(4 * 3600); }
 		finally { Host.FrameTime = 1f / 30f; }
 		Assert.True(Shown("GrasslandTreeHarvest"));
-		Assert.Equal("你可以收获90芒果啦！", Text("GrasslandTreeInfo"));
+		Assert.Equal("你可以收获100芒果啦！", Text("GrasslandTreeInfo"));
 		GameData.isNetConnected = false;
 		Scene.Step();
 		Assert.Equal("断网状态无法采摘芒果！", Text("GrasslandTreeInfo"));

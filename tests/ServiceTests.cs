@@ -118,6 +118,11 @@ public class ServiceTests : GameTest
 		Assert.False(Scene.Find("RegisterPanel").activeSelf);
 		Assert.True(MilatoDATA.isLogin);
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error: "));
+
+		File.WriteAllText(Path.Combine(Data, "platform-users.json"), PlatformUsers.Replace("\"secret\"", "\"changed\""));
+		Scene.Start(Data);
+		Scene.Advance(1);
+		Assert.False(MilatoDATA.isLogin);
 	}
 
 	[Theory]

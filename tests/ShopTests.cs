@@ -71,6 +71,18 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void HeroShop_UnlockPriceShowsAfterAMaxLevelHero()
+	{
+		StartWith(0);
+		game.mangoHeroPrefer.SetHeroMaxLevel("fighter", 8);
+		Click("StartButton");
+		Click("FighterStoreSlot");
+		Assert.False(Get<UILabel>("HeroCostLabel").enabled);
+		Click("BlackcoatStoreSlot");
+		Assert.True(Get<UILabel>("HeroCostLabel").enabled && Get<UISprite>("HeroInfoMango").enabled);
+	}
+
+	[Fact]
 	public void NotEnoughMango_ChargesNothingAndClosesTheDialog_EqualBalancePasses()
 	{
 		StartWith(99);

@@ -179,6 +179,12 @@ namespace KiiCorp.Cloud.Storage
 			_name = name;
 		}
 
+		// A new object of this bucket; Save stores it.
+		public KiiObject NewKiiObject()
+		{
+			return new KiiObject(_deviceId, _name, Guid.NewGuid().ToString("N"), new Dictionary<string, JsonElement>());
+		}
+
 		// Every query matches all objects of the bucket.
 		public void Query(KiiQuery query, KiiQueryCallback<KiiObject> callback)
 		{
@@ -227,7 +233,7 @@ namespace KiiCorp.Cloud.Storage
 			return _fields[key].GetInt32();
 		}
 
-		// Writes this object's fields over the stored object of the same id.
+		// Writes this object's fields over the stored object of the same id, or adds it as new.
 		public void Save(bool overwrite, KiiObjectCallback callback)
 		{
 			Kii.Later(() =>
@@ -239,7 +245,11 @@ namespace KiiCorp.Cloud.Storage
 					callback(null, new Exception("user not found"));
 					return;
 				}
-				user.buckets[_bucket].Find(o => o.id == _id).fields = new Dictionary<string, JsonElement>(_fields);
+				List<KiiCloudObject> objects;
+				if (!user.buckets.TryGetValue(_bucket, out objects)) user.buckets[_bucket] = objects = new List<KiiCloudObject>();
+				KiiCloudObject stored = objects.Find(o => o.id == _id);
+				if (stored == null) objects.Add(stored = new KiiCloudObject { id = _id });
+				stored.fields = new Dictionary<string, JsonElement>(_fields);
 				data.Save();
 				callback(this, null);
 			}, e => callback(null, e));
