@@ -319,10 +319,9 @@ public abstract class GameHero : GameCharacter
 	}
 	
 	public void HeroBeEffectDamage (float _damage) {
-		// Uses the previous effectDamage, so the check tests whether the last hit would still
-		// leave blood above zero.
+		// The label shows only when this damage leaves blood above zero.
+		effectDamage = _damage;
 		if (blood + effectDamage > 0) {
-			effectDamage = _damage;
 			heroEffectDamagePosition.enabled = true;
 			
 			// Negative values already carry their own minus sign; zero shows "0" with no sign.
@@ -336,7 +335,7 @@ public abstract class GameHero : GameCharacter
 			heroEffectDamagePosition.Reset ();
 			Invoke ("HideHeroBeEffectDamage",0.7f);
 		}
-		// Applied even when the label is skipped, using whatever effectDamage was last stored.
+		// Applied even when the label is skipped.
 		blood += effectDamage;
 		
 	}
@@ -491,9 +490,15 @@ public abstract class GameHero : GameCharacter
 	private GameObject iceObj;
 	
 	/// <summary>
-	/// Ice shows for 2 s, then breaks and is returned to the pool 0.3 s later.
+	/// Ice shows for 2 s, then breaks and is returned to the pool 0.3 s later. A freeze while the
+	/// last ice is still out gives that ice back first.
 	/// </summary>
 	public void BeIced () {
+		if (IsInvoking ("RetrieveIcedObj") || IsInvoking ("HideIced")) {
+			CancelInvoke ("HideIced");
+			CancelInvoke ("RetrieveIcedObj");
+			RetrieveIcedObj ();
+		}
 		iceObj = usedOnPlayData.icePool.GetObject ();
 		
 		iceObj.transform.localPosition = new Vector3 (transform.localPosition.x,transform.localPosition.y,-150);

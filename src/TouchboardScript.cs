@@ -49,9 +49,11 @@ public class TouchboardScript : MonoBehaviour {
 	{
 		Vector2 _touchPos = UICamera.currentTouch.pos;
 
-		// During the new-user state only touches inside enableTouch are handled.
-		if(usedOnPlayData.isNewUserState && !enableTouch.Contains(_touchPos))
+		// During the new-user state only presses inside enableTouch are handled, and the release of
+		// such a press wherever it falls.
+		if(usedOnPlayData.isNewUserState && (_isPress ? !enableTouch.Contains(_touchPos) : !isPressed))
 			return;
+		isPressed = _isPress;
 
 		// Grid cell, target type and barrier type are sampled only on press; release reuses them,
 		// so the release is judged against the cell first pressed.
@@ -65,6 +67,7 @@ public class TouchboardScript : MonoBehaviour {
 			switch(touchAim){
 			case PosArray.PosType.STONEMAN:
 				if(_isPress){
+					UnvaliableCursor.gameObject.SetActive(true);
 					SetStatusPos(UnvaliableCursor,(int)_pressedInArray.x,(int)_pressedInArray.y);
 				}else{
 					RestoreStatusPos(UnvaliableCursor);
@@ -172,20 +175,20 @@ public class TouchboardScript : MonoBehaviour {
 		switch(_heroName){
 		case "fighter":
 			// Grid is 7 columns (0 to 6) by 5 rows (0 to 4); right and row bounds are clamped to
-			// it.
+			// one past it, where their loops stop, so the hero's own cell gets no marker.
 			int fi_x_lf = (int)_inArrayPos.x-2;
 			int fi_x_ri = (int)_inArrayPos.x+1;
-			if(fi_x_ri > 6)
-				fi_x_ri = 6;
+			if(fi_x_ri > 7)
+				fi_x_ri = 7;
 			int fi_y_dn = (int)_inArrayPos.y-1;
-			if(fi_y_dn < 0)
-				fi_y_dn = 0;
+			if(fi_y_dn < -1)
+				fi_y_dn = -1;
 			int fi_y_up = (int)_inArrayPos.y+1;
-			if(fi_y_up > 4)
-				fi_y_up = 4;
+			if(fi_y_up > 5)
+				fi_y_up = 5;
 			
-			// This loop stops before column 0, unlike the rabbi's left loop.
-			for(int x = fi_x_lf; x > 0; x--){
+			// Like the rabbi's left loop, this one runs down to column 0.
+			for(int x = fi_x_lf; x >= 0; x--){
 				SetStatusPos(StatusCover[sIndex++], x, (int)_inArrayPos.y);
 			}
 	
@@ -210,14 +213,14 @@ public class TouchboardScript : MonoBehaviour {
 		case "rabbi":
 			int ra_x_lf = (int)_inArrayPos.x-1;
 			int ra_x_ri = (int)_inArrayPos.x+1;
-			if(ra_x_ri > 6)
-				ra_x_ri = 6;
+			if(ra_x_ri > 7)
+				ra_x_ri = 7;
 			int ra_y_dn = (int)_inArrayPos.y-1;
-			if(ra_y_dn < 0)
-				ra_y_dn = 0;
+			if(ra_y_dn < -1)
+				ra_y_dn = -1;
 			int ra_y_up = (int)_inArrayPos.y+1;
-			if(ra_y_up > 4)
-				ra_y_up = 4;
+			if(ra_y_up > 5)
+				ra_y_up = 5;
 
 			// The rabbi's attack markers cover its whole row to the left, down to column 0.
 			for(int x = ra_x_lf; x >= 0; x--){

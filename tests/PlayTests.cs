@@ -125,6 +125,14 @@ public class PlayTests : GameTest
 		Assert.Equal(0, Fighters());
 		Assert.Equal(PosArray.PosType.BLANK, play.OnPlayPosArray.posData[2, 2]);
 
+		// A boss on a path cell: the press there shows the unavailable cursor, even after a blank press.
+		play.OnPlayPosArray.posData[4, 2] = PosArray.PosType.STONEMAN;
+		Touch(Board, Cell(4, 2), true);
+		Assert.True(Shown("UnavailableCursor"));
+		Assert.Equal(new Vector3(69, -58, 0), Scene.Find("UnavailableCursor").transform.localPosition);
+		Touch(Board, Cell(4, 2), false);
+		play.OnPlayPosArray.posData[4, 2] = PosArray.PosType.BLANK;
+
 		// Stage 1 has one path, row 2: row 0 and, above the grid, row 4 are barriers.
 		Touch(Board, Cell(1, 0), true);
 		Assert.False(Shown("WillPlaceHero"));
@@ -151,6 +159,12 @@ public class PlayTests : GameTest
 	{
 		EnterPlay();
 		Place(1, 2);
+		Assert.Equal(0, Fighters());
+		// Pressed on the tutorial cell, released off it: cancelled.
+		Touch(Board, Cell(3, 2), true);
+		Touch(Board, Cell(1, 2), false);
+		Assert.False(Shown("WillPlaceHero"));
+		Assert.False(Shown("StatusRangePanel"));
 		Assert.Equal(0, Fighters());
 		Place(3, 2);
 		Assert.Equal(1, Fighters());
@@ -269,22 +283,35 @@ public class PlayTests : GameTest
 		Assert.Equal("ice_broken", ice.GetComponent<UISprite>().spriteName);
 		Scene.Advance(0.3f);
 		Assert.False(ice.activeSelf);
+		// Frozen again before the ice breaks: one ice out, given back in the end.
+		hero.BeIced();
+		Scene.Advance(1);
+		hero.BeIced();
+		Assert.Single(play.icePool.objectPool, g => g.activeSelf);
+		Scene.Advance(2.4f);
+		Assert.DoesNotContain(play.icePool.objectPool, g => g.activeSelf);
 		NoErrors();
 	}
 
 	[Fact]
 	public void AKilledHeroLeavesTheGridAndGivesBackItsBellowAndIce()
 	{
-		EnterPlay();
+		EnterPlay(true);
 		Place(3, 2);
 		Hero hero = HeroAt(3, 2);
 		Click("BellowButton");
 		hero.BeIced();
+		Place(1, 2);
 		hero.SubBlood(1000);
 		Assert.False(hero.gameObject.activeSelf);
 		Assert.Equal(PosArray.PosType.BLANK, play.OnPlayPosArray.posData[3, 2]);
 		Assert.DoesNotContain(play.bellowPool.objectPool, g => g.activeSelf);
 		Assert.DoesNotContain(play.icePool.objectPool, g => g.activeSelf);
+		// Its ice timers went with it: another hero's ice is not broken or taken back by them.
+		Scene.Advance(1);
+		HeroAt(1, 2).BeIced();
+		Scene.Advance(1.5f);
+		Assert.Equal(new[] { "ice" }, play.icePool.objectPool.Where(g => g.activeSelf).Select(g => g.GetComponent<UISprite>().spriteName));
 		NoErrors();
 	}
 
