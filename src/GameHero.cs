@@ -81,13 +81,7 @@ public abstract class GameHero : GameCharacter
 		if (isBellow) {
 			EndBellow ();
 		}
-		// Either ice timer still pending means the ice object is still out of the pool and must be
-		// returned now.
-		if (IsInvoking ("RetrieveIcedObj") || IsInvoking ("HideIced")) {
-			CancelInvoke ("HideIced");
-			CancelInvoke ("RetrieveIcedObj");
-			RetrieveIcedObj ();
-		}
+		RetrieveIcedNow ();
 		
 		
 	}
@@ -494,11 +488,7 @@ public abstract class GameHero : GameCharacter
 	/// last ice is still out gives that ice back first.
 	/// </summary>
 	public void BeIced () {
-		if (IsInvoking ("RetrieveIcedObj") || IsInvoking ("HideIced")) {
-			CancelInvoke ("HideIced");
-			CancelInvoke ("RetrieveIcedObj");
-			RetrieveIcedObj ();
-		}
+		RetrieveIcedNow ();
 		iceObj = usedOnPlayData.icePool.GetObject ();
 		
 		iceObj.transform.localPosition = new Vector3 (transform.localPosition.x,transform.localPosition.y,-150);
@@ -513,6 +503,16 @@ public abstract class GameHero : GameCharacter
 	
 	private void RetrieveIcedObj () {
 		usedOnPlayData.icePool.DelObject (iceObj);
+	}
+	
+	// Either ice timer still pending means the ice object is still out of the pool and must be
+	// returned now.
+	private void RetrieveIcedNow () {
+		if (IsInvoking ("RetrieveIcedObj") || IsInvoking ("HideIced")) {
+			CancelInvoke ("HideIced");
+			CancelInvoke ("RetrieveIcedObj");
+			RetrieveIcedObj ();
+		}
 	}
 	
 }
