@@ -36,9 +36,9 @@ public class UISpriteAnimationExtend : MonoBehaviour{
 		}
 		
 		set {
-			// The stored prefix comes from the sequence found, not from the value passed in.
+			// The stored prefix comes from the sequence found; with none found, from the value passed in.
 			_usedUISpriteSequence = usedList.GetSequence(value);
-			_namePrefix = _usedUISpriteSequence.sequencePrefix;
+			_namePrefix = _usedUISpriteSequence != null ? _usedUISpriteSequence.sequencePrefix : value;
 			RebuildSpriteList();
 		}
 	}
